@@ -136,8 +136,8 @@ public class playerscript : MonoBehaviour
 				audioSource.Play();
 
 				// This expects the hit collider to be a direct child of the object that holds the
-				// destructible.
-				destructible destructible = hit.transform.parent.gameObject.GetComponent<destructible>();
+				// destructible; a collider with no parent, such as a looter's, damages nothing.
+				destructible destructible = hit.transform.parent?.gameObject.GetComponent<destructible>();
 			   if (destructible != null)
 			   {
 				   destructible.Damage(currentWeapon.damage);

@@ -74,6 +74,11 @@ public class JobTests
 		Example.Step("64 Fire2");
 		Assert.Null(GameObject.Find("hitparticle(Clone)"));
 		Assert.Null(Find<AudioSource>("player2").clip);
+		GameObject looter = GameObject.Find("looter1");
+		looter.layer = LayerMask.NameToLayer("Enemies");
+		looter.transform.position = new Vector3(40f, 5f, 5f);
+		Example.Step("1 Fire1");
+		Assert.Equal(8f, building.health);
 	}
 
 	[Fact]

@@ -16,7 +16,7 @@ public class playerscript : MonoBehaviour
 	public GameObject crowbarPrefab;
 	public GameObject hitParticlePrefab;
 
-	private GameObject currentWeaponPrefab;
+	private GameObject currentWeaponObject;
 	private weaponscript currentWeapon;
 	private GameObject currentHitParticle;
 	private Transform modelTransform;
@@ -36,8 +36,8 @@ public class playerscript : MonoBehaviour
 		
 		if (modelPrefab)
 		{
-			GameObject currentModelPrefab = GameObject.Instantiate(modelPrefab, transform.position, Quaternion.identity, gameObject.transform);
-			modelTransform = currentModelPrefab.GetComponent<Transform>();
+			GameObject model = GameObject.Instantiate(modelPrefab, transform.position, Quaternion.identity, gameObject.transform);
+			modelTransform = model.GetComponent<Transform>();
 		}
 		
 		// This must follow the model instantiation, because the weapon is parented to
@@ -97,21 +97,21 @@ public class playerscript : MonoBehaviour
 
 	private void ChangeWeapon(GameObject prefab)
 	{
-		if (currentWeaponPrefab)
+		if (currentWeaponObject)
 		{
-			GameObject.Destroy(currentWeaponPrefab);
+			GameObject.Destroy(currentWeaponObject);
 		}
 		
 		if (prefab)
 		{
 			// The weapon is parented to the model so it sways with the walk cycle. It spawns 1.5
 			// units right and 4 units up.
-			currentWeaponPrefab = GameObject.Instantiate(	prefab,
+			currentWeaponObject = GameObject.Instantiate(	prefab,
 															transform.position + transform.right * 1.5f + transform.up * 4f,
 															Quaternion.identity,
 															modelTransform);
 			          
-			currentWeapon = currentWeaponPrefab.GetComponent<weaponscript>();
+			currentWeapon = currentWeaponObject.GetComponent<weaponscript>();
 		}
 	}
 

@@ -21,7 +21,7 @@ public class looter : MonoBehaviour
 	private destructible lastTargetDestructible;
 	private bool attackingTarget;
 	private float lastAttack;
-	private LayerMask mask;
+	private LayerMask destructibleLayer;
 	private float nextGrunt = 2f;
 	private gamecontroller controller;
 
@@ -55,7 +55,7 @@ public class looter : MonoBehaviour
 		}
 		
 		controller = GameObject.Find("gamecontroller").GetComponent<gamecontroller>();
-		mask = LayerMask.NameToLayer("Destructible");
+		destructibleLayer = LayerMask.NameToLayer("Destructible");
 		lastTarget = null;
 		sounds = GameObject.Find("soundbank").GetComponent<soundbank>();
 		audioSource = gameObject.GetComponent<AudioSource>();
@@ -168,7 +168,7 @@ public class looter : MonoBehaviour
         // If several contacts match, the last one becomes the target.
         foreach (var contact in collision.contacts)
         {
-            if (contact.otherCollider.gameObject.layer == mask.value)
+            if (contact.otherCollider.gameObject.layer == destructibleLayer.value)
             {
                 lastTarget = contact.otherCollider.gameObject.transform;
                 // The collider may sit on a child, so the destructible is looked up on its
